@@ -18,7 +18,7 @@ VeryLow, Low, Medium, High, Ultra, VeryHigh
     }
     public enum ItemParse
 
-    { intValue, stringValue }
+    { intValue, stringValue, ControlFloat10 }
 
     public enum MQD
     { Disabled, values0_5 }

@@ -945,7 +945,7 @@ public class GraphicsPipeLineBackend : MonoBehaviour
 
                     if (GrainLayer)
                     {
-                        GrainLayer.enabled.value = GrainValue;
+                        GrainLayer.enabled.value = GrainLayerValue;
                     }
 
                     if (colorGradingLayer)

@@ -110,7 +110,7 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                     Option.Dropdown.captionText.text = Option.UserValues[MasterQualityValue].ToString();
                     Option.Dropdown.itemText.text = Option.UserValues[MasterQualityValue].ToString();
                     Option.TextDescription.text = Option.ValueDescription;
-                    DropdownValueChanged(MasterQualityValue, true);
+                    DropdownValueChanged(Options.IndexOf(Option), true);
 
                     IniFile ini = new IniFile(LE_GraphicsManager); Save(Option, ini); EndTasks(ini);
                 }
@@ -1193,7 +1193,7 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
     #region Backend_Connect_Frontend
     public string Read(IniFile ini, MenuInput Option)
     {
-        if (Option.ParseController == MenuInput.PC.ControlFloat10)
+        if (Option.ParseController == MenuInput.ItemParse.ControlFloat10)
         {
             if (Option.type == MenuInput.IsType.IsDropDown)
             {
@@ -1246,7 +1246,7 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
         {
             if (Options.type == MenuInput.IsType.IsDropDown)
             {
-                if (Options.ParseController == MenuInput.PC.ControlFloat10)
+                if (Options.ParseController == MenuInput.ItemParse.ControlFloat10)
                 {
                     foreach (string Value in Options.RealValues)
                     {

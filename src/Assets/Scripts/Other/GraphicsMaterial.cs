@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GraphicsMaterial : MonoBehaviour
+{
+    public MeshRenderer MeshRender;
+
+    public void UpdateLogic()
+    {
+        MeshRender = GetComponent<MeshRenderer>();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GraphicsPipeLineInformation : MonoBehaviour
+{
+    public GraphicsPipeLineFrontend BackEnd;
+    public int Number;
+}
