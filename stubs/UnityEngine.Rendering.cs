@@ -123,6 +123,7 @@ namespace UnityEngine
         }
     }
 
+    // Shadows start as a player's middle quality level has them.
     public static class QualitySettings
     {
         public static int streamingMipmapsMaxLevelReduction;
@@ -143,11 +144,11 @@ namespace UnityEngine
         public static int asyncUploadTimeSlice;
         public static int asyncUploadBufferSize;
         public static int vSyncCount;
-        public static ShadowResolution shadowResolution;
-        public static float shadowDistance;
+        public static ShadowResolution shadowResolution = ShadowResolution.Medium;
+        public static float shadowDistance = 40;
         public static float shadowNearPlaneOffset;
         public static ShadowmaskMode shadowmaskMode;
-        public static int shadowCascades;
-        public static ShadowQuality shadows;
+        public static int shadowCascades = 2;
+        public static ShadowQuality shadows = ShadowQuality.All;
     }
 }
