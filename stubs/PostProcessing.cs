@@ -97,7 +97,7 @@ namespace UnityEngine.Rendering.PostProcessing
     {
         public enum Quality
         {
-            Low, Medium, High
+            Low, High
         }
 
         public Quality quality;

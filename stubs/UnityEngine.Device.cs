@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        WindowsPlayer, OSXPlayer, LinuxPlayer
+        WindowsPlayer, LinuxPlayer
     }
 
     public static class Application

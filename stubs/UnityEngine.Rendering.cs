@@ -17,7 +17,7 @@ namespace UnityEngine
 
     public enum LightType
     {
-        Spot, Directional, Point
+        Directional, Point
     }
 
     public enum LightShadows
@@ -37,12 +37,12 @@ namespace UnityEngine
 
     public enum BlendWeights
     {
-        OneBone, TwoBones, FourBones
+        OneBone, FourBones
     }
 
     public enum ShadowResolution
     {
-        Low, Medium, High, VeryHigh
+        Low, Medium, High
     }
 
     public enum ShadowmaskMode
