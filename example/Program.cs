@@ -37,7 +37,7 @@ public static class Program
         {
             Bytes.Add((byte)Next);
         }
-        return Next == -1 && Bytes.Count == 0 ? null : Encoding.UTF8.GetString(Bytes.ToArray());
+        return Next == -1 && Bytes.Count == 0 ? null : Encoding.UTF8.GetString(Bytes.ToArray()).TrimEnd('\r');
     }
 
     static void Run(string[] Words)
@@ -179,7 +179,7 @@ public static class Program
             Volume.profile.TryGetSettings(out Bloom Bloom);
             Volume.profile.TryGetSettings(out ColorGrading Grading);
             Volume.profile.TryGetSettings(out ScreenSpaceReflections Reflections);
-            Console.WriteLine("  bloom dirt " + Bloom.dirtIntensity.value + ", exposure " + Grading.postExposure.value + ", reflections preset " + Reflections.preset?.value);
+            Console.WriteLine("  bloom dirt " + Bloom.dirtIntensity.value + ", exposure " + Grading.postExposure.value + ", reflections preset " + Reflections.preset.value);
         }
         Console.WriteLine("Screen: " + Screen.width + "x" + Screen.height + ", " + Screen.fullScreenMode + ", UnitySelectMonitor " + PlayerPrefs.GetInt("UnitySelectMonitor"));
         Console.WriteLine("Options:");

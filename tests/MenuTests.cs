@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using TMPro;
@@ -81,7 +82,8 @@ public class MenuTests
         Assert.Equal(Levels.Length, Option("TextureQuality").Dropdown.options.Count);
         Assert.Contains(";Shadow quality [ Ultra VeryHigh High Medium Low VeryLow]\nShadowQuality = Low\n", File.ReadAllText(IniPath));
         Assert.Contains(";Bloom [true false]\nbloomLayer = false\n", File.ReadAllText(IniPath));
-        Assert.Contains(";Texture memory (MB) [ 0 5120 10240 20480 40980 81960]\n", File.ReadAllText(IniPath));
+        Assert.Equal("0", Option("MemoryAllocation").SelectedValue);
+        Assert.Contains(";Texture memory (MB) [ 0 5120 10240 20480 40980 81960]\nMemoryAllocation = 0\n", File.ReadAllText(IniPath));
         Assert.False(Option("ContactShadows").Dropdown.gameObject.activeSelf);
         Assert.All(UnityEngine.Object.FindObjectsOfType<Camera>(), Cam => Assert.True(Cam.allowDynamicResolution));
         GraphicsPipeLineBackend Backend = UnityEngine.Object.FindObjectOfType<GraphicsPipeLineBackend>();
@@ -112,7 +114,8 @@ public class MenuTests
     [Fact]
     public void MasterQualitySetsEveryLevelOptionAndTheGrass()
     {
-        Play();
+        Play(Menu => Menu.Options.Find(Item => Item.Name == "ShadowDistance").PlatFormDefaultDropDowns.Add(
+            new MenuInput.PlatFormDefaultDropDown { Platform = RuntimePlatform.LinuxPlayer, GraphicsVendor = MenuInput.GraphicsVendor.ALL, DefaultValue = "Medium" }));
         Pick("MasterQuality", 4);
 
         foreach (MenuInput Item in Menu.Options)
@@ -126,6 +129,7 @@ public class MenuTests
         Assert.Equal("Low", Saved("GrassDensity"));
         Assert.Equal(8, QualitySettings.pixelLightCount);
         Assert.Equal(512, QualitySettings.particleRaycastBudget);
+        Assert.Equal(30, QualitySettings.shadowDistance);
         Assert.False(Menu.RestartMenu.activeSelf);
     }
 
@@ -137,16 +141,26 @@ public class MenuTests
         Assert.True(Option("GrainLayer").Tmp.isOn);
         Assert.Equal("true", Saved("GrainLayer"));
         Assert.True(Effect<Grain>().enabled.value);
+        Assert.NotNull(Effect<ScreenSpaceReflections>().preset);
         Click("GrainLayer");
         Assert.Equal("false", Saved("GrainLayer"));
         Assert.False(Effect<Grain>().enabled.value);
 
         Click("RealtimeReflections");
+        Assert.True(QualitySettings.realtimeReflectionProbes);
         GraphicsPipeLineBackend Backend = UnityEngine.Object.FindObjectOfType<GraphicsPipeLineBackend>();
         Assert.All(UnityEngine.Object.FindObjectsOfType<ReflectionProbe>(), Probe => Assert.Equal(Probe == Backend.RealtimeProbe, Probe.enabled));
 
         Click("PlayerLights");
         Assert.All(UnityEngine.Object.FindObjectsOfType<Light>(), Lamp => Assert.Equal(LightShadows.Hard, Lamp.shadows));
+
+        ProcessStartInfo Start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = Folder };
+        Process Example = Process.Start(Start);
+        Example.StandardInput.Write("toggle GrainLayer\r\n");
+        Example.StandardInput.Close();
+        Example.StandardOutput.ReadToEnd();
+        Example.WaitForExit();
+        Assert.Equal("true", Saved("GrainLayer"));
     }
 
     [Fact]
@@ -204,6 +218,15 @@ public class MenuTests
         Assert.Null(Saved("API"));
         Menu.RestartTrue.onClick.Invoke();
         Assert.Equal("Vulkan", Saved("API"));
+
+        File.Delete(IniPath);
+        Play(Menu =>
+        {
+            MenuInput Mode = Menu.Options.Find(Item => Item.Name == "ScreenMode");
+            Mode.RealValues.Remove("MaximizedWindow");
+            Mode.Dropdown.value = 2;
+        });
+        Assert.Equal(FullScreenMode.Windowed, Screen.fullScreenMode);
     }
 
     [Fact]

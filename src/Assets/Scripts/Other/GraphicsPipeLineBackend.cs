@@ -854,7 +854,7 @@ public class GraphicsPipeLineBackend : MonoBehaviour
                 if (RealtimeProbe)
                 {
                     RealtimeProbe.enabled = true;
-                    QualitySettings.realtimeReflectionProbes = false;
+                    QualitySettings.realtimeReflectionProbes = true;
                     return;
                 }
             }
@@ -925,7 +925,10 @@ public class GraphicsPipeLineBackend : MonoBehaviour
                     if (ScreenSpaceReflectionsLayer)
                     {
                         ScreenSpaceReflectionsLayer.enabled.value = SSRPvalue;
-                        ScreenSpaceReflectionsLayer.preset = SSRP;
+                        if (SSRP != null)
+                        {
+                            ScreenSpaceReflectionsLayer.preset = SSRP;
+                        }
                     }
 
                     if (MotionBlurLayer)

@@ -1015,7 +1015,7 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                     }
                     catch
                     {
-                        Options[i].SelectedValue = Options[i].RealValues[Options[i].RealValues.Count];
+                        Options[i].SelectedValue = Options[i].RealValues[Options[i].RealValues.Count - 1];
                     }
                 }
                 else
@@ -1208,7 +1208,7 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                 }
                 else
                 {
-                    return null;
+                    return "";
                 }
             }
 
@@ -1324,7 +1324,7 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
             {
                 for (int k = 0; k < Options.PlatFormDefaultDropDowns.Count; k++)
                 {
-                    if (Options.PlatFormDefaultDropDowns[k].Platform == Application.platform)
+                    if (Options.PlatFormDefaultDropDowns[k].Platform == Application.platform && Options.SelectedValue == "")
                     {
                         if (Options.PlatFormDefaultDropDowns[k].GraphicsVendor.ToString().Contains(SystemInfo.graphicsDeviceVendor.ToString()))
                         {
