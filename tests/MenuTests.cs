@@ -114,7 +114,7 @@ public class MenuTests
     [Fact]
     public void MasterQualitySetsEveryLevelOptionAndTheGrass()
     {
-        Play(Menu => Menu.Options.Find(Item => Item.Name == "ShadowDistance").PlatFormDefaultDropDowns.Add(
+        Play(Built => Option("ShadowDistance").PlatFormDefaultDropDowns.Add(
             new MenuInput.PlatFormDefaultDropDown { Platform = RuntimePlatform.LinuxPlayer, GraphicsVendor = MenuInput.GraphicsVendor.ALL, DefaultValue = "Medium" }));
         Pick("MasterQuality", 4);
 
@@ -220,11 +220,10 @@ public class MenuTests
         Assert.Equal("Vulkan", Saved("API"));
 
         File.Delete(IniPath);
-        Play(Menu =>
+        Play(Built =>
         {
-            MenuInput Mode = Menu.Options.Find(Item => Item.Name == "ScreenMode");
-            Mode.RealValues.Remove("MaximizedWindow");
-            Mode.Dropdown.value = 2;
+            Option("ScreenMode").RealValues.Remove("MaximizedWindow");
+            Option("ScreenMode").Dropdown.value = 2;
         });
         Assert.Equal(FullScreenMode.Windowed, Screen.fullScreenMode);
     }
