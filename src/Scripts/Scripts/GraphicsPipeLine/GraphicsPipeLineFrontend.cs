@@ -1229,70 +1229,70 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
     /// Writes the selected value of the option into the ini file,
     /// together with a description listing the allowed values.
     /// </summary>
-    public void Save(MenuInput Options, IniFile ini)
+    public void Save(MenuInput Option, IniFile ini)
     {
         string Tag = null;
-        if (Options.type == MenuInput.IsType.IsToggle)
+        if (Option.type == MenuInput.IsType.IsToggle)
         {
-            if (Options.RealValues.Count == 0)
+            if (Option.RealValues.Count == 0)
             {
-                Options.RealValues.Add("true"); Options.RealValues.Add("false");
+                Option.RealValues.Add("true"); Option.RealValues.Add("false");
                 Tag = "true false";
             }
-            ini.Set(Options.Name, Options.SelectedValue, Options.ValueDescription + " [" + Tag + "]");
+            ini.Set(Option.Name, Option.SelectedValue, Option.ValueDescription + " [" + Tag + "]");
 
         }
-        if (Options.type == MenuInput.IsType.IsDropDown || Options.type == MenuInput.IsType.IsDynamic)
+        if (Option.type == MenuInput.IsType.IsDropDown || Option.type == MenuInput.IsType.IsDynamic)
         {
-            if (Options.type == MenuInput.IsType.IsDropDown)
+            if (Option.type == MenuInput.IsType.IsDropDown)
             {
-                if (Options.ParseController == MenuInput.ItemParse.ControlFloat10)
+                if (Option.ParseController == MenuInput.ItemParse.ControlFloat10)
                 {
-                    foreach (string Value in Options.RealValues)
+                    foreach (string Value in Option.RealValues)
                     {
                         Tag = Tag + " " + float.Parse(Value) * 10f;
                     }
-                    if (Options.SelectedValue != "" && Options.SelectedValue != null)
+                    if (Option.SelectedValue != "" && Option.SelectedValue != null)
                     {
-                        float value1 = float.Parse(Options.SelectedValue);
+                        float value1 = float.Parse(Option.SelectedValue);
                         value1 = value1 * 10f;
-                        ini.Set(Options.Name, value1, Options.ValueDescription + " [" + Tag + "]");
+                        ini.Set(Option.Name, value1, Option.ValueDescription + " [" + Tag + "]");
 
                     }
                     else
                     {
-                        ini.Set(Options.Name, "", Options.ValueDescription + " [" + Tag + "]");
+                        ini.Set(Option.Name, "", Option.ValueDescription + " [" + Tag + "]");
 
                     }
                 }
                 else
                 {
-                    foreach (string Value in Options.RealValues)
+                    foreach (string Value in Option.RealValues)
                     {
                         Tag = Tag + " " + Value;
                     }
-                    if (Options.SelectedValue != "" && Options.SelectedValue != null)
+                    if (Option.SelectedValue != "" && Option.SelectedValue != null)
                     {
 
-                        ini.Set(Options.Name, Options.SelectedValue, Options.ValueDescription + " [" + Tag + "]");
+                        ini.Set(Option.Name, Option.SelectedValue, Option.ValueDescription + " [" + Tag + "]");
 
                     }
                     else
                     {
-                        ini.Set(Options.Name, "", Options.ValueDescription + " [" + Tag + "]");
+                        ini.Set(Option.Name, "", Option.ValueDescription + " [" + Tag + "]");
 
                     }
                 }
             }
 
-            if (Options.type == MenuInput.IsType.IsDynamic)
+            if (Option.type == MenuInput.IsType.IsDynamic)
             {
-                foreach (string Value in Options.RealValues)
+                foreach (string Value in Option.RealValues)
                 {
                     Tag = Tag + " " + Value;
                 }
 
-                ini.Set(Options.Name, Options.SelectedValue, Options.ValueDescription + " [" + Tag + "]");
+                ini.Set(Option.Name, Option.SelectedValue, Option.ValueDescription + " [" + Tag + "]");
             }
         }
 
@@ -1320,22 +1320,22 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
         if (Options[i].Name == "MasterQuality" && runme != false)
         {
             MasterQuality();
-            foreach (MenuInput Options in Options)
+            foreach (MenuInput Option in Options)
             {
-                for (int k = 0; k < Options.PlatFormDefaultDropDowns.Count; k++)
+                for (int k = 0; k < Option.PlatFormDefaultDropDowns.Count; k++)
                 {
-                    if (Options.PlatFormDefaultDropDowns[k].Platform == Application.platform && Options.SelectedValue == "")
+                    if (Option.PlatFormDefaultDropDowns[k].Platform == Application.platform && Option.SelectedValue == "")
                     {
-                        if (Options.PlatFormDefaultDropDowns[k].GraphicsVendor.ToString().Contains(SystemInfo.graphicsDeviceVendor.ToString()))
+                        if (Option.PlatFormDefaultDropDowns[k].GraphicsVendor.ToString().Contains(SystemInfo.graphicsDeviceVendor.ToString()))
                         {
-                            Options.ValueDefault = Options.PlatFormDefaultDropDowns[k].DefaultValue;
-                            Options.SelectedValue = Options.PlatFormDefaultDropDowns[k].DefaultValue;
+                            Option.ValueDefault = Option.PlatFormDefaultDropDowns[k].DefaultValue;
+                            Option.SelectedValue = Option.PlatFormDefaultDropDowns[k].DefaultValue;
                         }
 
-                        if (Options.PlatFormDefaultDropDowns[k].GraphicsVendor == MenuInput.GraphicsVendor.ALL)
+                        if (Option.PlatFormDefaultDropDowns[k].GraphicsVendor == MenuInput.GraphicsVendor.ALL)
                         {
-                            Options.ValueDefault = Options.PlatFormDefaultDropDowns[k].DefaultValue;
-                            Options.SelectedValue = Options.PlatFormDefaultDropDowns[k].DefaultValue;
+                            Option.ValueDefault = Option.PlatFormDefaultDropDowns[k].DefaultValue;
+                            Option.SelectedValue = Option.PlatFormDefaultDropDowns[k].DefaultValue;
                         }
                     }
 
@@ -1343,11 +1343,11 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
 
                 if (DebugLogger)
                 {
-                    Debug.Log("sent update : " + Options.Name + " :" + Options.SelectedValue);
+                    Debug.Log("sent update : " + Option.Name + " :" + Option.SelectedValue);
                 }
                 if (FindObjectOfType<GraphicsPipeLineBackend>())
                 {
-                    FindObjectOfType<GraphicsPipeLineBackend>().MassApply(Options);
+                    FindObjectOfType<GraphicsPipeLineBackend>().MassApply(Option);
 
                 }
             }
