@@ -216,15 +216,15 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
 
         for (int i = 0; i < Options.Count; i++)
         {
-            string billy = null;
+            string SavedValue = null;
 
 
             if (Options[i].type == MenuInput.IsType.IsToggle)
             {
-                billy = Read(ini, Options[i]);
-                if (billy != "")
+                SavedValue = Read(ini, Options[i]);
+                if (SavedValue != "")
                 {
-                    Options[i].SelectedValue = billy;
+                    Options[i].SelectedValue = SavedValue;
                     if (Options[i].SelectedValue == "true")
                     {
                         Options[i].Toggle = true;
@@ -263,12 +263,12 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                         }
                     else
                     {
-                        bool breaka = false;
+                        bool PlatformFound = false;
                         foreach (MenuInput.PlatFormDefaultToggle ToggleMangement in Options[i].PlatFormDefaultToggles)
                         {
                             if (ToggleMangement.Platform == Application.platform)
                             {
-                                breaka = true;
+                                PlatformFound = true;
                                 if (ToggleMangement.Toggle)
                                 {
                                     Options[i].SelectedValue = "true";
@@ -283,7 +283,7 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                                 }
                             }
                         }
-                        if (breaka != true)
+                        if (PlatformFound != true)
                         {
                             Options[i].SelectedValue = "true";
                             Options[i].Tmp.isOn = true;
@@ -307,8 +307,8 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
 
                 if (Options[i].type == MenuInput.IsType.IsDropDown)
                 {
-                    billy = Read(ini, Options[i]);
-                    Options[i].SelectedValue = billy;
+                    SavedValue = Read(ini, Options[i]);
+                    Options[i].SelectedValue = SavedValue;
                 }
 
             }
@@ -1197,13 +1197,13 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
         {
             if (Option.type == MenuInput.IsType.IsDropDown)
             {
-                string No = ini.Get(Option.Name, "");
+                string SavedValue = ini.Get(Option.Name, "");
 
-                if (No != "")
+                if (SavedValue != "")
                 {
-                    float value1 = float.Parse(No);
-                    value1 = value1 / 10f;
-                    return value1.ToString();
+                    float value = float.Parse(SavedValue);
+                    value = value / 10f;
+                    return value.ToString();
 
                 }
                 else
@@ -1254,9 +1254,9 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                     }
                     if (Option.SelectedValue != "" && Option.SelectedValue != null)
                     {
-                        float value1 = float.Parse(Option.SelectedValue);
-                        value1 = value1 * 10f;
-                        ini.Set(Option.Name, value1, Option.ValueDescription + " [" + Tag + "]");
+                        float value = float.Parse(Option.SelectedValue);
+                        value = value * 10f;
+                        ini.Set(Option.Name, value, Option.ValueDescription + " [" + Tag + "]");
 
                     }
                     else
