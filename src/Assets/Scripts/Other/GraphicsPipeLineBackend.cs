@@ -224,30 +224,30 @@ public class GraphicsPipeLineBackend : MonoBehaviour
         if (option.SelectedValue == "Deffered")
         {
             UnityEngine.Camera.main.renderingPath = UnityEngine.RenderingPath.DeferredShading;
-            var lights1 = FindObjectsOfType<Light>();
-            foreach (var Light1 in lights1)
+            var lights = FindObjectsOfType<Light>();
+            foreach (var Light in lights)
             {
-                Light1.renderMode = LightRenderMode.ForcePixel;
+                Light.renderMode = LightRenderMode.ForcePixel;
             }
         }
 
         if (option.SelectedValue == "Forward")
         {
             UnityEngine.Camera.main.renderingPath = UnityEngine.RenderingPath.Forward;
-            var lights1 = FindObjectsOfType<Light>();
-            foreach (var Light1 in lights1)
+            var lights = FindObjectsOfType<Light>();
+            foreach (var Light in lights)
             {
-                Light1.renderMode = LightRenderMode.ForcePixel;
+                Light.renderMode = LightRenderMode.ForcePixel;
             }
         }
 
         if (option.SelectedValue == "VertexLit")
         {
             UnityEngine.Camera.main.renderingPath = UnityEngine.RenderingPath.VertexLit;
-            var lights1 = FindObjectsOfType<Light>();
-            foreach (var Light1 in lights1)
+            var lights = FindObjectsOfType<Light>();
+            foreach (var Light in lights)
             {
-                Light1.renderMode = LightRenderMode.ForceVertex;
+                Light.renderMode = LightRenderMode.ForceVertex;
             }
         }
     }
@@ -829,8 +829,7 @@ public class GraphicsPipeLineBackend : MonoBehaviour
                 Material[] mats = g.MeshRender.sharedMaterials;
                 for (int i = 0; i < mats.Length; ++i)
                 {
-                    Material mat = (Material)Resources.Load("ReplacementTerrain", typeof(Material));
-                    mats[i] = mat;
+                    mats[i] = (Material)Resources.Load("ReplacementTerrain", typeof(Material));
                 }
                 g.MeshRender.sharedMaterials = mats;
             }
@@ -882,21 +881,21 @@ public class GraphicsPipeLineBackend : MonoBehaviour
         PPV = FindObjectsOfType<PostProcessVolume>();
         if (PPV != null)
         {
-            foreach (PostProcessVolume PPV1 in PPV)
+            foreach (PostProcessVolume Volume in PPV)
             {
-                if (PPV1)
+                if (Volume)
                 {
-                    PPV1.enabled = Enabled;
+                    Volume.enabled = Enabled;
 
-                    PPV1.profile.TryGetSettings(out bloomLayer);
-                    PPV1.profile.TryGetSettings(out ambientOcclusionLayer);
-                    PPV1.profile.TryGetSettings(out colorGradingLayer);
-                    PPV1.profile.TryGetSettings(out DepthOfFieldLayer);
-                    PPV1.profile.TryGetSettings(out ScreenSpaceReflectionsLayer);
-                    PPV1.profile.TryGetSettings(out MotionBlurLayer);
-                    PPV1.profile.TryGetSettings(out ChromaticAberrationLayer);
-                    PPV1.profile.TryGetSettings(out VignetteLayer);
-                    PPV1.profile.TryGetSettings(out GrainLayer);
+                    Volume.profile.TryGetSettings(out bloomLayer);
+                    Volume.profile.TryGetSettings(out ambientOcclusionLayer);
+                    Volume.profile.TryGetSettings(out colorGradingLayer);
+                    Volume.profile.TryGetSettings(out DepthOfFieldLayer);
+                    Volume.profile.TryGetSettings(out ScreenSpaceReflectionsLayer);
+                    Volume.profile.TryGetSettings(out MotionBlurLayer);
+                    Volume.profile.TryGetSettings(out ChromaticAberrationLayer);
+                    Volume.profile.TryGetSettings(out VignetteLayer);
+                    Volume.profile.TryGetSettings(out GrainLayer);
 
                     if (bloomLayer)
                     {
