@@ -171,7 +171,7 @@ public class GraphicsPipeLineBackend : MonoBehaviour
 
         if (option.Name == "ShadowQuality")
         {
-            MasterhadowController(option);
+            MasterShadowController(option);
         }
         if (option.Name == "ShadowDistance")
         {
@@ -529,7 +529,7 @@ public class GraphicsPipeLineBackend : MonoBehaviour
         }
     }
 
-    public void MasterhadowController(MenuInput option)
+    public void MasterShadowController(MenuInput option)
     {
         if (option.SelectedValue == "Ultra")
         {
