@@ -107,8 +107,8 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                     Option.Dropdown.value = MasterQualityValue;
                     Options[QuestionResolution].Dropdown.RefreshShownValue();
                     Option.SelectedValue = Option.RealValues[MasterQualityValue];
-                    Option.Dropdown.captionText.text = Option.UserValues[MasterQualityValue].ToString();
-                    Option.Dropdown.itemText.text = Option.UserValues[MasterQualityValue].ToString();
+                    Option.Dropdown.captionText.text = Option.UserValues[MasterQualityValue];
+                    Option.Dropdown.itemText.text = Option.UserValues[MasterQualityValue];
                     Option.TextDescription.text = Option.ValueDescription;
                     DropdownValueChanged(Options.IndexOf(Option), true);
 
@@ -133,8 +133,8 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                 if (GrassIndex != -1)
                 {
                     Option.SelectedValue = Option.RealValues[GrassIndex];
-                    Option.Dropdown.captionText.text = Option.UserValues[GrassIndex].ToString();
-                    Option.Dropdown.itemText.text = Option.UserValues[GrassIndex].ToString();
+                    Option.Dropdown.captionText.text = Option.UserValues[GrassIndex];
+                    Option.Dropdown.itemText.text = Option.UserValues[GrassIndex];
                     Option.TextDescription.text = Option.ValueDescription;
                 }
 
@@ -469,7 +469,7 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                     {
                         if (Options[i].PlatFormDefaultDropDowns[k].Platform == Application.platform)
                         {
-                            if (Options[i].PlatFormDefaultDropDowns[k].GraphicsVendor.ToString().Contains(SystemInfo.graphicsDeviceVendor.ToString()))
+                            if (Options[i].PlatFormDefaultDropDowns[k].GraphicsVendor.ToString().Contains(SystemInfo.graphicsDeviceVendor))
                             {
                                 Options[i].ValueDefault = Options[i].PlatFormDefaultDropDowns[k].DefaultValue;
                                 Options[i].SelectedValue = Options[i].PlatFormDefaultDropDowns[k].DefaultValue;
@@ -484,14 +484,14 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
 
                     }
 
-                    if (Options[i].ValueDefault == Options[i].RealValues[ix].ToString())
+                    if (Options[i].ValueDefault == Options[i].RealValues[ix])
                     {
                         Options[i].Dropdown.value = ix;
                         Options[QuestionResolution].Dropdown.RefreshShownValue();
                         
                         Options[i].SelectedValue = Options[i].RealValues[ix];
-                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix].ToString();
-                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix].ToString();
+                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix];
+                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix];
                         Options[i].TextDescription.text = Options[i].ValueDescription;
                     }
 
@@ -503,12 +503,12 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
 
                 for (int ix = 0; ix < Options[i].UserValues.Count; ix++)
                 {
-                    if (Options[i].SelectedValue == Options[i].RealValues[ix].ToString())
+                    if (Options[i].SelectedValue == Options[i].RealValues[ix])
                     {
                         Options[i].Dropdown.value = ix;
                         Options[QuestionResolution].Dropdown.RefreshShownValue();
-                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix].ToString();
-                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix].ToString();
+                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix];
+                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix];
                         Options[i].TextDescription.text = Options[i].ValueDescription;
                     }
                 }
@@ -623,13 +623,13 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
         {
             for (int ix = 0; ix < Options[i].UserValues.Count; ix++)
             {   
-                if (DefaultValue == Options[i].UserValues[ix].ToString())
+                if (DefaultValue == Options[i].UserValues[ix])
                 {
                     Options[i].Dropdown.value = ix;
                     Options[QuestionResolution].Dropdown.RefreshShownValue();
                     Options[i].SelectedValue = Options[i].ValueDefault;
-                    Options[i].Dropdown.captionText.text = Options[i].UserValues[ix].ToString();
-                    Options[i].Dropdown.itemText.text = Options[i].UserValues[ix].ToString();
+                    Options[i].Dropdown.captionText.text = Options[i].UserValues[ix];
+                    Options[i].Dropdown.itemText.text = Options[i].UserValues[ix];
                     Options[i].TextDescription.text = Options[i].ValueDescription;
                 }
 
@@ -639,12 +639,12 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
         {
             for (int ix = 0; ix < Options[i].UserValues.Count; ix++)
             {
-                if (Options[i].SelectedValue == Options[i].RealValues[ix].ToString())
+                if (Options[i].SelectedValue == Options[i].RealValues[ix])
                 {
                     Options[i].Dropdown.value = ix;
                     Options[QuestionResolution].Dropdown.RefreshShownValue();
-                    Options[i].Dropdown.captionText.text = Options[i].UserValues[ix].ToString();
-                    Options[i].Dropdown.itemText.text = Options[i].UserValues[ix].ToString();
+                    Options[i].Dropdown.captionText.text = Options[i].UserValues[ix];
+                    Options[i].Dropdown.itemText.text = Options[i].UserValues[ix];
                     Options[i].TextDescription.text = Options[i].ValueDescription;
                 }
             }
@@ -931,19 +931,19 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                 {
                     Options[i].Dropdown.value = Options[i].RealValues.Count-1;
                     Options[QuestionResolution].Dropdown.RefreshShownValue();
-                    Options[i].Dropdown.captionText.text = Options[i].UserValues[Options[i].UserValues.Count - 1].ToString();
-                    Options[i].Dropdown.itemText.text = Options[i].UserValues[Options[i].RealValues.Count - 1].ToString();
+                    Options[i].Dropdown.captionText.text = Options[i].UserValues[Options[i].UserValues.Count - 1];
+                    Options[i].Dropdown.itemText.text = Options[i].UserValues[Options[i].RealValues.Count - 1];
                     Options[i].TextDescription.text = Options[i].ValueDescription;
                 }
 
                 for (int ix = 0; ix < Options[i].RealValues.Count; ix++)
                 {
-                    if (Options[i].SelectedValue == Options[i].RealValues[ix].ToString())
+                    if (Options[i].SelectedValue == Options[i].RealValues[ix])
                     {
                         Options[i].Dropdown.value = ix;
                         Options[QuestionResolution].Dropdown.RefreshShownValue();
-                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix].ToString();
-                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix].ToString();
+                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix];
+                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix];
                         Options[i].TextDescription.text = Options[i].ValueDescription;
                     }
                 }
@@ -982,12 +982,12 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                 string win = Rez.width + "x" + Rez.height;
                 for (int ix = 0; ix < Options[i].RealValues.Count; ix++)
                 {
-                    if (win == Options[i].RealValues[ix].ToString())
+                    if (win == Options[i].RealValues[ix])
                     {
                         Options[i].Dropdown.value = ix;
                         Options[QuestionResolution].Dropdown.RefreshShownValue();
-                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix].ToString();
-                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix].ToString();
+                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix];
+                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix];
                         Options[i].TextDescription.text = Options[i].ValueDescription;
                     }
                 }
@@ -997,12 +997,12 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
             {
                 for (int ix = 0; ix < Options[i].RealValues.Count; ix++)
                 {
-                    if (Options[i].SelectedValue == Options[i].RealValues[ix].ToString())
+                    if (Options[i].SelectedValue == Options[i].RealValues[ix])
                     {
                         Options[i].Dropdown.value = ix;
                         Options[QuestionResolution].Dropdown.RefreshShownValue();
-                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix].ToString();
-                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix].ToString();
+                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix];
+                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix];
                         Options[i].TextDescription.text = Options[i].ValueDescription;
                     }
                 }
@@ -1041,12 +1041,12 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
 
                 for (int ix = 0; ix < Options[i].RealValues.Count; ix++)
                 {
-                    if (Options[i].SelectedValue == Options[i].RealValues[ix].ToString())
+                    if (Options[i].SelectedValue == Options[i].RealValues[ix])
                     {
                         Options[i].Dropdown.value = ix;
                         Options[QuestionResolution].Dropdown.RefreshShownValue();
-                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix].ToString();
-                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix].ToString();
+                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix];
+                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix];
                         Options[i].TextDescription.text = Options[i].ValueDescription;
                     }
                 }
@@ -1099,12 +1099,12 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                 }
                 for (int ix = 0; ix < Options[i].RealValues.Count; ix++)
                 {
-                    if (Options[i].SelectedValue == Options[i].RealValues[ix].ToString())
+                    if (Options[i].SelectedValue == Options[i].RealValues[ix])
                     {
                         Options[i].Dropdown.value = ix;
                         Options[QuestionResolution].Dropdown.RefreshShownValue();
-                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix].ToString();
-                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix].ToString();
+                        Options[i].Dropdown.captionText.text = Options[i].UserValues[ix];
+                        Options[i].Dropdown.itemText.text = Options[i].UserValues[ix];
                         Options[i].TextDescription.text = Options[i].ValueDescription;
                     }
                 }
@@ -1326,7 +1326,7 @@ public class GraphicsPipeLineFrontend : MonoBehaviour
                 {
                     if (Option.PlatFormDefaultDropDowns[k].Platform == Application.platform && Option.SelectedValue == "")
                     {
-                        if (Option.PlatFormDefaultDropDowns[k].GraphicsVendor.ToString().Contains(SystemInfo.graphicsDeviceVendor.ToString()))
+                        if (Option.PlatFormDefaultDropDowns[k].GraphicsVendor.ToString().Contains(SystemInfo.graphicsDeviceVendor))
                         {
                             Option.ValueDefault = Option.PlatFormDefaultDropDowns[k].DefaultValue;
                             Option.SelectedValue = Option.PlatFormDefaultDropDowns[k].DefaultValue;
