@@ -853,7 +853,6 @@ public class GraphicsPipeLineBackend : MonoBehaviour
                 if (RealtimeProbe)
                 {
                     RealtimeProbe.enabled = true;
-                    QualitySettings.realtimeReflectionProbes = true;
                     return;
                 }
             }
